@@ -1,0 +1,16 @@
+using UnityEngine;
+
+public class PlayerCam : MonoBehaviour {
+	public static PlayerCam playerCam;
+	public static Camera wCamera;
+	void Awake () {
+		if ( playerCam == null) {
+			playerCam = this;
+		} else if (playerCam != this) {
+			Destroy(playerCam);
+		}	
+
+		// wCamera is reassigned by every instance, including duplicates.
+		wCamera = GetComponent<Camera>();
+	}	
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+using UnityStandardAssets.Vehicles.Car;
+
+public class rpg7 : MonoBehaviour {
+
+}
