@@ -129,7 +129,7 @@ public class BossControl : MonoBehaviour
     public void FireL()
     {
         tempgo = ObjectPool.SharedInstance.GetPooledObject("Meteor");
-        tempgo.transform.position = Rhand.transform.position;
+        tempgo.transform.position = Lhand.transform.position;
         tempgo.SetActive(true);
         tempgo.GetComponent<FireballController>().Activate();
     }

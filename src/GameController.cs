@@ -369,7 +369,7 @@ private void DeactivateCars(){
 
         // Marks this level as played in the ini file.
         IniFile.IniWriteValue(currentlvl,"isNew","0");
-       
+        SetScreenSize();
     }
 
     public void Invincible(){
@@ -604,6 +604,7 @@ private void DeactivateCars(){
     }
 
     public void Retry(){
+        Time.timeScale = 1;
         SceneManager.LoadScene(currentlvl);
     }
 

@@ -343,6 +343,14 @@ public class RigidController : MonoBehaviour
 		disC = new Vector3 (stopTarget.x - startPos.x, 0, stopTarget.z - startPos.z);
 	}
 
+	public void SetStopPointOnGround (ref Vector3 point)
+	{
+		if (Physics.Raycast (point, Vector3.down, out hit, Mathf.Infinity, gLMask.value))
+		{
+			point.y = hit.point.y + halfHeightCollider;
+		}
+	}
+
 	public IEnumerator WaitZAndX()
 	{
 		yield return new WaitForSeconds(2.5f);
@@ -541,7 +549,7 @@ public class RigidController : MonoBehaviour
                 DisableMouseLook();
             }
             dist = new Vector3(stopTarget.x - transform.position.x, 0, stopTarget.z - transform.position.z);
-            if (!isTesting && Vector3.Dot(v1, dist) > 0)
+            if (!isTesting && Vector3.Dot(disC, dist) > 0)
             {
                 rBody.velocity =  moveSpd * transform.forward;
                 if (step)

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Marker component; RigidController finds the weapon camera under the player by this type.
+/// </summary>
+public class WeaponCam : MonoBehaviour {
+}

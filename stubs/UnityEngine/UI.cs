@@ -1,0 +1,31 @@
+// Stand-in for Unity's engine (UnityEngine.UI): Graphic, Text, Image, Button, Slider. Nothing is drawn.
+namespace UnityEngine.UI
+{
+    public class Graphic : MonoBehaviour
+    {
+        public Color color = Color.white;
+    }
+
+    public class Text : Graphic
+    {
+        public string text = "";
+    }
+
+    public class Image : Graphic
+    {
+        public float fillAmount = 1f;
+        public Sprite sprite;
+    }
+
+    public class Button : MonoBehaviour
+    {
+        public bool interactable = true;
+    }
+
+    public class Slider : MonoBehaviour
+    {
+        public float value;
+        public float minValue;
+        public float maxValue = 1f;
+    }
+}
