@@ -375,7 +375,6 @@ public static class Scenes
         ub.listH = new List<GameObject>();
         for (int i = 1; i <= 5; i++) ub.listH.Add(Img("Heart" + i, ub.hi).gameObject);
         ub.txtLife = Label("Life", ub.hi, "");
-        ub.hBars = ub.hi;
 
         ub.indicator = Img("Indicator", canvas).gameObject;
         ub.indicator.SetActive(false);
@@ -437,8 +436,6 @@ public static class Scenes
         ub.cancelbutton = UI("CancelButton", canvas, typeof(Button));
         Label("Label", ub.cancelbutton, "CANCEL");
         ub.cancelbutton.SetActive(false);
-        ub.loadingScreen = UI("Loading", canvas);
-        ub.loadingScreen.SetActive(false);
         return ub;
     }
 
