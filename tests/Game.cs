@@ -10,6 +10,11 @@ static class Game
 {
     static readonly string root = Path.Combine(Path.GetTempPath(), "game-tests");
 
+    static Game()
+    {
+        if (Directory.Exists(root)) Directory.Delete(root, true);
+    }
+
     // An empty progress folder and the start's screen and frame time.
     public static void Fresh()
     {

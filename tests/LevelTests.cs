@@ -26,6 +26,8 @@ public class LevelTests
         Assert.Equal(2, Game.Obj("PhaseParent/Stop2").GetComponent<PhaseControl>().PhaseID);
         Assert.Equal(8f, Camera.main.transform.localEulerAngles.x, 1);
 
+        Assert.True(Game.Until(() => RigidController.rc.transform.position.z > 3, 2));
+        Assert.Equal(20.6f, RigidController.rc.transform.eulerAngles.y, 0);   // faces the stop point
         Game.Do("wait 4");
         Vector3 p = RigidController.rc.transform.position;
         Assert.Equal(3f, p.x, 1);
@@ -273,6 +275,8 @@ public class LevelTests
         Assert.Equal(10f, rc.transform.position.x, 1);
         Assert.Equal(18f, rc.transform.position.z, 1);
         Assert.Equal(90f, rc.transform.eulerAngles.y, 1);
+        Game.Do("call RigidController.DisplayPlayerStatus");
+        Assert.Equal(90f, rc.dfty, 1);
 
         Game.Do("call RigidController.BMoveToTestTarget");
         Settle();
@@ -284,13 +288,13 @@ public class LevelTests
         Assert.True(Game.Shows("text Canvas/Health/Life: x 10"));
         Assert.Equal(500, RigidController.rc.GetComponentInChildren<WeaponManager>(true).weaponsInUse[1].GetComponent<WeaponScriptNEW>().projectiles);
 
-        Game.Do("call RigidController.SetFov", "call RigidController.DisplayPlayerStatus");
+        Game.Do("call RigidController.SetFov");
         Assert.Equal(58f, Camera.main.fieldOfView);
-        Assert.Equal(rc.transform.eulerAngles.y, rc.dfty, 1);
+        MouseLook[] looks = rc.GetComponentsInChildren<MouseLook>(true);
+        Assert.Equal(3, looks.Length);
         Game.Do("call RigidController.ToggleMouseLook");
-        Assert.True(Camera.main.GetComponent<MouseLook>().enabled);
-        Assert.True(rc.GetComponent<MouseLook>().enabled);
+        Assert.All(looks, m => Assert.True(m.enabled));
         Game.Do("call RigidController.ToggleMouseLook");
-        Assert.False(Camera.main.GetComponent<MouseLook>().enabled);
+        Assert.All(looks, m => Assert.False(m.enabled));
     }
 }

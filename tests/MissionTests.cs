@@ -67,7 +67,8 @@ public class MissionTests
         var phaseAt = new Dictionary<int, float>();
         bool carAJoined = false, carBArmed = false, carBHidden = false;
         float yaw = 0;
-        Assert.True(Game.Until(() => {
+        for (float time = 0; time < 40 && !gc.scoreBoard.activeSelf; time += 0.1f)
+        {
             if (!phaseAt.ContainsKey(gc.activePhaseID)) phaseAt[gc.activePhaseID] = car.position.z;
             carAJoined |= joined.Contains(carA.gameObject);
             carBArmed |= carB.GetComponentsInChildren<enemyController>().Length == 2;
@@ -76,8 +77,8 @@ public class MissionTests
             enemyController t = gc.currentTargetEnemySpawn ? gc.currentTargetEnemySpawn.GetComponentInChildren<enemyController>() : null;
             if (t != null && t.hitPoints > 0 && Player().hitPoints < 50 && t.GetComponentInParent<CarID>().transform != carB && CircleIndicator.cc.EnemyOnscreen(t.eHead))
                 Game.Tap(t.eHead);
-            return gc.scoreBoard.activeSelf;
-        }, 40));
+            Game.Do("wait 0.1");
+        }
 
         Assert.InRange(phaseAt[0], 7.5f, 10);   // the car's front meets the stop trigger
         Assert.InRange(phaseAt[1], 87.5f, 90);
@@ -90,7 +91,7 @@ public class MissionTests
         Assert.True(carBArmed && carBHidden);
         Assert.Empty(gc.eCarParent.GetComponentsInChildren<enemyController>());
         Assert.Equal(2, gc.eKill);
-        Assert.True(Game.Shows("text Canvas/ScoreBoard/Result: MISSION COMPLETE!"));
         Assert.True(Object.FindObjectOfType<EndPoints>().alreadyTriggered);
+        Assert.True(Game.Shows("text Canvas/ScoreBoard/Result: MISSION COMPLETE!"));
     }
 }

@@ -62,10 +62,11 @@ public class RuleTests
         Assert.Equal(3, Stars(1, 5, 70, 0, 0, 0));    // capped
         Assert.Equal(3, Stars(2, 2, 70, 5, 0, 0));    // 2 + 1
         Assert.Equal(1, Stars(2, 1, 20, 4, 0, 0));    // 1 - 1, floored
-        Assert.Equal(3, Stars(2, 4, 50, 0, 0, 0));    // 3 + 1, capped
+        Assert.Equal(3, Stars(2, 2, 50, 3, 0, 0));    // 2 + 1 for few hostage kills
         Assert.Equal(2, Stars(3, 3, 50, 0, 0, 0));
-        Assert.Equal(1, Stars(3, 2, 20, 0, 0, 0));
-        Assert.Equal(3, Stars(3, 5, 70, 0, 0, 0));
+        Assert.Equal(1, Stars(3, 2, 50, 0, 0, 0));
+        Assert.Equal(1, Stars(3, 1, 20, 0, 0, 0));    // 1 - 1, floored
+        Assert.Equal(3, Stars(3, 5, 70, 0, 0, 0));    // 3 + 1, capped
     }
 
     [Fact]
