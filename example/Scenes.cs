@@ -235,7 +235,7 @@ public static class Scenes
     {
         PhaseControl p0 = Phase(pp, "Stop0", new Vector3(3, 2, 8), 0, 0, OnFoot);
         p0.listTargetEnemy.Add(Spawner(pp, "Enemy0A", new Vector3(-2, 0, 22), 0.5f));
-        p0.listTargetEnemy.Add(Spawner(pp, "Enemy0B", new Vector3(6, 0, 26), 1f, new Vector3(3, 0, 23)));
+        p0.listTargetEnemy.Add(Spawner(pp, "Enemy0B", new Vector3(6, 0, 26), 1f, new Vector3(5, 0, 23), new Vector3(3, 0, 23)));
         p0.listNotTargettedEnemy.Add(Spawner(pp, "Enemy0C", new Vector3(9, 0, 30), 1.5f));
 
         PhaseControl p1 = Phase(pp, "Stop1", new Vector3(10, 2, 18), 0, 90, OnFoot);
