@@ -352,7 +352,7 @@ public static class Scenes
         ub.bulBars = UI("Bullets", ub.reloadButton);
         ub.listBul = new List<GameObject>();
         ub.listBulBG = new List<GameObject>();
-        for (int i = 1; i <= 6; i++)
+        for (int i = 1; i <= 8; i++)
         {
             ub.listBulBG.Add(Img("BulletBG" + i, ub.bulBars).gameObject);
             GameObject slot = UI("Bullet" + i, ub.bulBars);

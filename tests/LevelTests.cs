@@ -100,6 +100,7 @@ public class LevelTests
         GameController gc = GameController.gc;
         UIButton ub = UIButton.uib;
         Assert.Equal(6, Count("/Icon: fill"));
+        Assert.DoesNotContain("BulletBG7", Game.Screen());
         Game.Do(Sky, Sky, Sky, Sky, Sky, Sky);
         Assert.Equal(0, Count("/Icon: fill"));
         Game.Do(Sky);
