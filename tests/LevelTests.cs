@@ -72,6 +72,7 @@ public class LevelTests
         Game.Tap(Part(a, "Head"));
         Assert.Equal(1, gc.eKill);
         Assert.Equal(1, gc.iHShots);
+        Assert.Equal(new Vector2(90, 90), gc.pistol.GetComponent<WeaponScriptNEW>().chr.sizeDelta);
         Assert.True(Game.Shows("text Canvas/HeadShot: HEADSHOT!"));
         Assert.Same(Game.Obj("EnemySpawns/Enemy0B"), gc.currentTargetEnemySpawn);
         Assert.Same(b.gameObject, CircleIndicator.cc.obj);

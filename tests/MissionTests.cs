@@ -29,6 +29,8 @@ public class MissionTests
         float tilt = Mathf.DeltaAngle(0, boss.transform.localEulerAngles.z);
         Assert.True(tilt != 0 && Mathf.Abs(tilt) <= 15);
 
+        boss.FireL();
+        Assert.Contains(Object.FindObjectsOfType<FireballController>(), f => f.transform.position == boss.Lhand.transform.position);
         FireballController meteor = null;
         Assert.True(Game.Until(() => (meteor = Meteor()) != null, 5));
         Game.Tap(meteor.gameObject);
