@@ -30,8 +30,7 @@ public class LevelTests
         Assert.Equal(20.6f, RigidController.rc.transform.eulerAngles.y, 0);   // faces the stop point
         Game.Do("wait 4");
         Vector3 p = RigidController.rc.transform.position;
-        Assert.Equal(3f, p.x, 1);
-        Assert.Equal(8f, p.z, 1);
+        Assert.Equal(new Vector3(3, 1, 8), p);   // on the ground: half the player's height above it
         Assert.Equal(0f, Camera.main.transform.localEulerAngles.x, 1);
         Assert.True(Game.Shows("text Canvas/HUD/Phase: 0"));
         foreach (string s in new[] { "Enemy0A", "Enemy0B", "Enemy0C" })
