@@ -293,8 +293,11 @@ public class LevelTests
         Assert.Equal(58f, Camera.main.fieldOfView);
         MouseLook[] looks = rc.GetComponentsInChildren<MouseLook>(true);
         Assert.Equal(3, looks.Length);
-        Game.Do("call RigidController.ToggleMouseLook");
+        Game.Do("call RigidController.ToggleMouseLook", "tap 600 360");
         Assert.All(looks, m => Assert.True(m.enabled));
+        float yaw = rc.transform.eulerAngles.y;
+        Game.Do("tap 700 360");   // the pointer moves right: the look turns right
+        Assert.Equal(Mathf.Repeat(yaw + 50, 360), rc.transform.eulerAngles.y, 1);
         Game.Do("call RigidController.ToggleMouseLook");
         Assert.All(looks, m => Assert.False(m.enabled));
     }

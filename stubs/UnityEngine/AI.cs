@@ -1,7 +1,7 @@
 // Stand-in for Unity's engine (UnityEngine.AI): NavMeshAgent without a navigation mesh; it walks straight to its destination.
 namespace UnityEngine.AI
 {
-    public enum NavMeshPathStatus { PathComplete = 0, PathPartial = 1, PathInvalid = 2 }
+    public enum NavMeshPathStatus { PathComplete = 0, PathInvalid = 2 }
 
     public class NavMeshAgent : Behaviour
     {
@@ -40,8 +40,6 @@ namespace UnityEngine.AI
 
         // The movement of the last frame; a value set here lasts until the agent next moves.
         public Vector3 velocity { get { return moved; } set { moved = value; } }
-
-        public void ResetPath() { path = false; }
 
         internal override void EngineFrame()
         {

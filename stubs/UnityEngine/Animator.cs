@@ -71,11 +71,9 @@ namespace UnityEngine
         }
 
         public void SetBool(string name, bool value) { Set(name, value ? 1 : 0, AnimatorControllerParameterType.Bool); }
-        public bool GetBool(string name) { return Get(name) != 0; }
         public void SetFloat(string name, float value) { Set(name, value, AnimatorControllerParameterType.Float); }
         public float GetFloat(string name) { return Get(name); }
         public void SetInteger(string name, int value) { Set(name, value, AnimatorControllerParameterType.Int); }
-        public int GetInteger(string name) { return (int)Get(name); }
 
         // Damped: moves toward value by deltaTime / dampTime of the way.
         public void SetFloat(string name, float value, float dampTime, float deltaTime)
@@ -89,8 +87,6 @@ namespace UnityEngine
             Set(name, 1, AnimatorControllerParameterType.Trigger);
             Begin(name);
         }
-
-        public void ResetTrigger(string name) { Set(name, 0, AnimatorControllerParameterType.Trigger); }
 
         public void Play(string stateName) { Begin(stateName); }
 
@@ -120,14 +116,11 @@ namespace UnityEngine
         }
     }
 
-    public enum WrapMode { Default = 0, Once = 1, Clamp = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
+    public enum WrapMode { Loop = 2 }
 
     // Legacy animation: no clips, nothing moves.
     public class Animation : Behaviour
     {
         public WrapMode wrapMode;
-
-        public bool Play() { return true; }
-        public bool Play(string animation) { return true; }
     }
 }

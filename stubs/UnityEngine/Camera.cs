@@ -5,7 +5,6 @@ namespace UnityEngine
     {
         public float fieldOfView = 60f; // vertical, degrees
         public float nearClipPlane = 0.3f;
-        public float farClipPlane = 1000f;
 
         public float aspect { get { return (float)Screen.width / Screen.height; } }
 
@@ -83,6 +82,4 @@ namespace UnityEngine
     }
 
     public class MeshRenderer : Renderer { }
-
-    public class SkinnedMeshRenderer : Renderer { }
 }

@@ -74,13 +74,6 @@ namespace UnityEngine
             return Copy(original, null, position, rotation);
         }
 
-        // Keeps the original's local values under the new parent.
-        public static T Instantiate<T>(T original, Transform parent) where T : Object
-        {
-            Transform t = Owner(original).transform;
-            return Copy(original, parent, t.localPosition, t.localRotation);
-        }
-
         static GameObject Owner(Object o) { return o as GameObject ?? ((Component)o).gameObject; }
 
         static T Copy<T>(T original, Transform parent, Vector3 position, Quaternion rotation) where T : Object
@@ -213,19 +206,12 @@ namespace UnityEngine
         public int layer { get; set; }
         public GameObject gameObject { get { return this; } }
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name)
         {
             this.name = name;
             tag = "Untagged";
             live.Add(this);
             transform = (Transform)Attach(typeof(Transform));
-        }
-
-        public GameObject(string name, params Type[] components) : this(name)
-        {
-            foreach (Type t in components) AddComponent(t);
         }
 
         public bool activeSelf { get { return active; } }
@@ -337,12 +323,6 @@ namespace UnityEngine
             return null;
         }
 
-        public T[] GetComponents<T>()
-        {
-            List<T> found = new List<T>();
-            foreach (Component c in components) if (c is T) found.Add((T)(object)c);
-            return found.ToArray();
-        }
 
         public T GetComponentInChildren<T>(bool includeInactive = false)
         {
@@ -382,11 +362,6 @@ namespace UnityEngine
             foreach (Component c in components.ToArray()) MonoBehaviour.Send(c, methodName, value);
         }
 
-        public void SendMessageUpwards(string methodName, object value = null)
-        {
-            for (Transform t = transform; t != null; t = t.parentT) t.gameObject.SendMessage(methodName, value);
-        }
-
         public bool CompareTag(string tag) { return this.tag == tag; }
     }
 
@@ -410,12 +385,9 @@ namespace UnityEngine
         }
 
         public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
-        public T[] GetComponents<T>() { return gameObject.GetComponents<T>(); }
         public T GetComponentInChildren<T>(bool includeInactive = false) { return gameObject.GetComponentInChildren<T>(includeInactive); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return gameObject.GetComponentsInChildren<T>(includeInactive); }
         public T GetComponentInParent<T>(bool includeInactive = false) { return gameObject.GetComponentInParent<T>(includeInactive); }
-        public void SendMessage(string methodName, object value = null) { gameObject.SendMessage(methodName, value); }
         public bool CompareTag(string tag) { return gameObject.CompareTag(tag); }
     }
 
@@ -433,8 +405,6 @@ namespace UnityEngine
                 if (value && awoken && gameObject.activeInHierarchy && !gameObject.prefab) MonoBehaviour.Send(this, "OnEnable");
             }
         }
-
-        public bool isActiveAndEnabled { get { return m_Enabled && gameObject.activeInHierarchy; } }
     }
 
     public class MonoBehaviour : Behaviour
@@ -499,19 +469,6 @@ namespace UnityEngine
         {
             foreach (Coroutine c in Coroutine.running) if (c.owner == this && c.routine == routine) c.done = true;
         }
-
-        public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
-
-        public void StopAllCoroutines() { Coroutine.StopAll(this, false); }
-
-        // Calls the method after time scaled seconds; unlike coroutines it survives deactivation.
-        public void Invoke(string methodName, float time) { Begin(Later(methodName, time), null, true); }
-
-        IEnumerator Later(string methodName, float time)
-        {
-            yield return new WaitForSeconds(time);
-            Send(this, methodName);
-        }
     }
 
     public class YieldInstruction { }
@@ -563,7 +520,6 @@ namespace UnityEngine
         public static float timeScale { get; set; } = 1f;
         public static float fixedDeltaTime { get; set; } = 0.02f;
         public static int frameCount { get; private set; }
-        public static float realtimeSinceStartup { get { return (float)real; } }
 
         internal static void Advance(float frameTime)
         {
@@ -585,17 +541,12 @@ namespace UnityEngine
     {
         // A folder the host sets.
         public static string persistentDataPath { get; set; }
-        public static bool isEditor { get { return false; } }
         public static bool CanStreamedLevelBeLoaded(string levelName) { return EngineHost.IndexOf(levelName) >= 0; }
-        // There is no player to close; the host decides when to stop running frames.
-        public static void Quit() { Debug.Log("Application.Quit"); }
     }
 
     public static class Debug
     {
         public static void Log(object message) { Console.Out.WriteLine(message); }
-        public static void Log(object message, Object context) { Console.Out.WriteLine(message); }
-        public static void LogWarning(object message) { Console.Out.WriteLine(message); }
         public static void LogError(object message) { Console.Out.WriteLine(message); }
     }
 
@@ -619,7 +570,6 @@ namespace UnityEngine
 
     public class SpaceAttribute : Attribute
     {
-        public SpaceAttribute() { }
         public SpaceAttribute(float height) { }
     }
 

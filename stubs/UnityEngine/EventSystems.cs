@@ -8,7 +8,6 @@ namespace UnityEngine.EventSystems
         // Host side: whether the touch or mouse is over a UI element.
         public bool pointerOverUI;
 
-        public bool IsPointerOverGameObject() { return pointerOverUI; }
         public bool IsPointerOverGameObject(int pointerId) { return pointerOverUI; }
     }
 }

@@ -1,9 +1,9 @@
-// Stand-in for Unity's engine (UnityEngine): Input (touches, mouse position, axes), fed by the host.
+// Stand-in for Unity's engine (UnityEngine): Input (touches, mouse position and its movement as the mouse axes), fed by the host.
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum TouchPhase { Began }
 
     public struct Touch
     {
@@ -16,7 +16,7 @@ namespace UnityEngine
     {
         static List<Touch> touches = new List<Touch>();
         static List<Vector2> queued = new List<Vector2>();
-        static Dictionary<string, float> axes = new Dictionary<string, float>();
+        static Vector2 delta;
 
         public static Vector3 mousePosition { get; private set; }
 
@@ -24,24 +24,19 @@ namespace UnityEngine
 
         public static Touch GetTouch(int index) { return touches[index]; }
 
+        // The mouse axes are the pointer's movement since the last frame, at Unity's default sensitivity of 0.1.
         public static float GetAxis(string axisName)
         {
-            float v;
-            return axes.TryGetValue(axisName, out v) ? v : 0f;
+            return axisName == "Mouse X" ? delta.x * 0.1f : axisName == "Mouse Y" ? delta.y * 0.1f : 0f;
         }
-
-        // A tap is a press of the left button on the frame it begins.
-        public static bool GetMouseButtonDown(int button) { return button == 0 && touches.Count > 0; }
 
         // Host side: a touch begins at this screen pixel (from the bottom-left) on the next frame only.
         public static void QueueTap(Vector2 screenPos) { queued.Add(screenPos); }
 
-        // Host side: the value GetAxis returns from now on.
-        public static void SetAxis(string axisName, float value) { axes[axisName] = value; }
-
         // Called by the frame loop at the start of every frame.
         internal static void NextFrame()
         {
+            Vector3 last = mousePosition;
             touches.Clear();
             for (int i = 0; i < queued.Count; i++)
             {
@@ -49,6 +44,7 @@ namespace UnityEngine
                 mousePosition = queued[i];
             }
             queued.Clear();
+            delta = mousePosition - last;
         }
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for Unity's engine (UnityEngine and its Events/Analytics namespaces): Texture, Texture2D, GUISkin, Sprite, Gizmos (draws nothing), Collision, UnityEvent, Analytics.
+// Stand-in for Unity's engine (UnityEngine and its Events/Analytics namespaces): Texture, Texture2D, GUISkin, Gizmos (draws nothing), Collision, UnityEvent, Analytics.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -6,7 +6,6 @@ namespace UnityEngine
     public class Texture : Object { }
     public class Texture2D : Texture { }
     public class GUISkin : Object { }
-    public class Sprite : Object { }
 
     public class Collision { }
 
@@ -15,25 +14,13 @@ namespace UnityEngine
     {
         public static Color color { get; set; }
         public static void DrawLine(Vector3 from, Vector3 to) { }
-        public static void DrawSphere(Vector3 center, float radius) { }
-        public static void DrawWireSphere(Vector3 center, float radius) { }
     }
 }
 
 namespace UnityEngine.Events
 {
-    public delegate void UnityAction();
-
     public class UnityEvent
     {
-        List<UnityAction> listeners = new List<UnityAction>();
-
-        public void AddListener(UnityAction call) { listeners.Add(call); }
-
-        public void Invoke()
-        {
-            foreach (UnityAction a in listeners.ToArray()) a();
-        }
     }
 }
 

@@ -12,8 +12,6 @@ namespace UnityEngine
         // World axis-aligned box around the collider.
         public Bounds bounds { get { return WorldBounds(); } }
 
-        public Rigidbody attachedRigidbody { get { return GetComponentInParent<Rigidbody>(); } }
-
         internal virtual Bounds WorldBounds() { return new Bounds(transform.position, Vector3.zero); }
 
         // Enclosing AABB of a box with half extents h (world units) rotated by q around c.
@@ -84,7 +82,6 @@ namespace UnityEngine
         public Vector3 velocity;
         public bool isKinematic;
         public bool freezeRotation;
-        public bool useGravity = true; // no gravity is simulated
         public float mass = 1f;
 
         public void AddRelativeForce(float x, float y, float z) { AddRelativeForce(new Vector3(x, y, z)); }
@@ -137,18 +134,6 @@ namespace UnityEngine
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
         {
             return Raycast(new Ray(origin, direction), out hitInfo, maxDistance, layerMask);
-        }
-
-        public static bool Raycast(Ray ray, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
-        {
-            RaycastHit hit;
-            return Raycast(ray, out hit, maxDistance, layerMask);
-        }
-
-        public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
-        {
-            RaycastHit hit;
-            return Raycast(new Ray(origin, direction), out hit, maxDistance, layerMask);
         }
 
         // Enabled colliders of active scene objects.

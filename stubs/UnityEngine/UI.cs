@@ -14,7 +14,6 @@ namespace UnityEngine.UI
     public class Image : Graphic
     {
         public float fillAmount = 1f;
-        public Sprite sprite;
     }
 
     public class Button : MonoBehaviour
@@ -24,8 +23,5 @@ namespace UnityEngine.UI
 
     public class Slider : MonoBehaviour
     {
-        public float value;
-        public float minValue;
-        public float maxValue = 1f;
     }
 }
