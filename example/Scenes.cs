@@ -556,18 +556,9 @@ public static class Scenes
     // that sees the player, a pivot the camera keeps in range and the fire position.
     static GameObject EnemyPrefab(string name)
     {
-        GameObject e = Obj(name, null, Vector3.zero);
-        e.tag = "Dirt";
-        e.layer = Enemy;
-        BoxCollider body = e.AddComponent<BoxCollider>();
-        body.center = new Vector3(0, 0.8f, 0);
-        body.size = new Vector3(0.7f, 1.6f, 0.5f);
-        Animator anim = e.AddComponent<Animator>();
-        foreach (string b in new[] { "crouch2stand", "moveNow", "Hide", "getHit", "isDead", "aimNow", "fireNow" })
-            anim.AddParameter(b, AnimatorControllerParameterType.Bool);
+        GameObject e = Figure(name, "Dirt", Enemy, "crouch2stand", "moveNow", "Hide", "getHit", "isDead", "aimNow", "fireNow");
         foreach (string f in new[] { "speed", "hittype", "deadtype" })
-            anim.AddParameter(f, AnimatorControllerParameterType.Float);
-        Obj("Body", e, new Vector3(0, 0.8f, 0), typeof(MeshRenderer));
+            e.GetComponent<Animator>().AddParameter(f, AnimatorControllerParameterType.Float);
         Obj("Look", e, new Vector3(0, 1.6f, 0), typeof(EnemyLook));
         GameObject head = Obj("Head", e, new Vector3(0, 1.75f, 0), typeof(MeshRenderer));
         head.layer = Head;
@@ -579,25 +570,31 @@ public static class Scenes
         ec.eHead = head;
         ec.pivot = Obj("Pivot", e, new Vector3(0, 1.2f, 0));
         ec.firePos = Obj("FirePos", gun, new Vector3(0, 0, 0.3f));
-        ec.enemyCollider = body;
+        ec.enemyCollider = e.GetComponent<BoxCollider>();
         return Prefab(e);
     }
 
     // The pooled hostage ("Wood") on the Hostage layer.
     static GameObject HostagePrefab()
     {
-        GameObject h = Obj("Hostage", null, Vector3.zero);
-        h.tag = "Wood";
-        h.layer = Hostage;
-        BoxCollider body = h.AddComponent<BoxCollider>();
-        body.center = new Vector3(0, 0.8f, 0);
-        body.size = new Vector3(0.7f, 1.6f, 0.5f);
-        Animator anim = h.AddComponent<Animator>();
-        foreach (string b in new[] { "moveNow", "Hide", "isDead" })
-            anim.AddParameter(b, AnimatorControllerParameterType.Bool);
-        Obj("Body", h, new Vector3(0, 0.8f, 0), typeof(MeshRenderer));
+        GameObject h = Figure("Hostage", "Wood", Hostage, "moveNow", "Hide", "isDead");
         h.AddComponent<hosController>();
         return Prefab(h);
+    }
+
+    // A standing person: a body collider and a Body to see, with an Animator and its bool parameters.
+    static GameObject Figure(string name, string tag, int layer, params string[] bools)
+    {
+        GameObject p = Obj(name, null, Vector3.zero);
+        p.tag = tag;
+        p.layer = layer;
+        BoxCollider body = p.AddComponent<BoxCollider>();
+        body.center = new Vector3(0, 0.8f, 0);
+        body.size = new Vector3(0.7f, 1.6f, 0.5f);
+        Animator anim = p.AddComponent<Animator>();
+        foreach (string b in bools) anim.AddParameter(b, AnimatorControllerParameterType.Bool);
+        Obj("Body", p, new Vector3(0, 0.8f, 0), typeof(MeshRenderer));
+        return p;
     }
 
     // The pooled item ("Items"): a half-size box on the Items layer.
