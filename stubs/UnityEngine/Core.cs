@@ -1,5 +1,5 @@
 // Stand-in for Unity's engine (UnityEngine): Object (destroyed equals null, Destroy, Instantiate, Find), GameObject,
-// Component, Behaviour, MonoBehaviour (messages by name, coroutines, Invoke), serialized-field filling and copying,
+// Component, Behaviour, MonoBehaviour (messages by name, coroutines), serialized-field filling and copying,
 // Time, Screen, Application, Debug, Resources and the inspector attributes.
 using System;
 using System.Collections;
@@ -242,7 +242,7 @@ namespace UnityEngine
             foreach (Component c in components.ToArray())
             {
                 if (on) Awaken(c);
-                else if (c is MonoBehaviour) Coroutine.StopAll((MonoBehaviour)c, false);
+                else if (c is MonoBehaviour) Coroutine.StopAll((MonoBehaviour)c);
             }
             foreach (Transform child in transform.children.ToArray())
                 if (child.gameObject.active) child.gameObject.ActiveChanged();
@@ -381,7 +381,7 @@ namespace UnityEngine
         {
             destroyed = true;
             gameObject.components.Remove(this);
-            if (this is MonoBehaviour) Coroutine.StopAll((MonoBehaviour)this, true);
+            if (this is MonoBehaviour) Coroutine.StopAll((MonoBehaviour)this);
         }
 
         public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
@@ -439,22 +439,22 @@ namespace UnityEngine
             return null;
         }
 
-        public Coroutine StartCoroutine(IEnumerator routine) { return Begin(routine, null, false); }
+        public Coroutine StartCoroutine(IEnumerator routine) { return Begin(routine, null); }
         public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
         public Coroutine StartCoroutine(string methodName, object value)
         {
-            return Begin((IEnumerator)Send(this, methodName, value), methodName, false);
+            return Begin((IEnumerator)Send(this, methodName, value), methodName);
         }
 
         // Runs at once up to the first yield; a coroutine can't start on an inactive object (as in Unity).
-        Coroutine Begin(IEnumerator routine, string name, bool invoke)
+        Coroutine Begin(IEnumerator routine, string name)
         {
-            if (!invoke && !gameObject.activeInHierarchy)
+            if (!gameObject.activeInHierarchy)
             {
                 Debug.LogError("Coroutine couldn't be started because the game object '" + gameObject.name + "' is inactive!");
                 return null;
             }
-            Coroutine c = new Coroutine { owner = this, routine = routine, name = name, invoke = invoke };
+            Coroutine c = new Coroutine { owner = this, routine = routine, name = name };
             Coroutine.running.Add(c);
             c.Step();
             return c;
@@ -485,7 +485,7 @@ namespace UnityEngine
         internal MonoBehaviour owner;
         internal IEnumerator routine;
         internal string name;
-        internal bool invoke, done;
+        internal bool done;
         internal double wakeAt;
         internal int frame;
 
@@ -505,15 +505,15 @@ namespace UnityEngine
             running.RemoveAll(c => c.done);
         }
 
-        internal static void StopAll(MonoBehaviour m, bool invokesToo)
+        internal static void StopAll(MonoBehaviour m)
         {
-            foreach (Coroutine c in running) if (ReferenceEquals(c.owner, m) && (invokesToo || !c.invoke)) c.done = true;
+            foreach (Coroutine c in running) if (ReferenceEquals(c.owner, m)) c.done = true;
         }
     }
 
     public static class Time
     {
-        internal static double now, real;
+        internal static double now;
         public static float time { get { return (float)now; } }
         public static float deltaTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
@@ -527,7 +527,6 @@ namespace UnityEngine
             unscaledDeltaTime = frameTime;
             deltaTime = frameTime * timeScale;
             now += deltaTime;
-            real += frameTime;
         }
     }
 
