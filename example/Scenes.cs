@@ -129,7 +129,6 @@ public static class Scenes
             Pool("Dirt", enemy, 4), Pool("Wood", hostage, 2), Pool("Items", item, 2), Pool("Meteor", meteor, 2, 3) };
         stu.itemsToPool[0].poolList = new List<GameObject> { enemy, enemyB };   // two enemy variants
         stu.muzzleFlash = muzzle;
-        stu.explShake = explosion;
         stu.acMeteorExp = Clip("meteorExplosion");
         stu.acHost = new[] { Clip("help1"), Clip("help2") };
         stu.acHostPain = new[] { Clip("hostagePain") };
@@ -137,10 +136,6 @@ public static class Scenes
         stu.acEnemytPain = new[] { Clip("enemyPain1"), Clip("enemyPain2") };
         stu.bossDead = Clip("bossDead");
         stu.itemSets = new[] { item };
-        stu.gLMask = 1 << Default;
-        stu.fallSound = Clip("fall");
-        stu.painSound = Clip("pain");
-        stu.die = Clip("die");
         stu.concrete = new[] { Clip("step1"), Clip("step2") };
 
         GSet gs = Obj("GSet", null, Vector3.zero).AddComponent<GSet>();
