@@ -15,6 +15,9 @@ public static class Scenes
         "5-04", "5-05", "6-02", "5-06", "6-03", "5-07", "6-04", "5-08", "6-05", "5-09", "6-06",
         "5-10", "6-07", "5-11", "5-12", "6-08", "5-13", "6-09", "5-14", "5-15", "6-10" };
 
+    // How many of Levels each world has.
+    static readonly int[] SubLevels = { 2, 1, 1, 3, 15, 10 };
+
     // Stop point triggers: small on foot, across the road in the car chase.
     static readonly Vector3 OnFoot = new Vector3(1, 2, 1), Road = new Vector3(24, 6, 1);
 
@@ -55,7 +58,7 @@ public static class Scenes
         GameObject selPanel = Obj("SelPanel", null, new Vector3(0, 0, 1), typeof(Animation));
 
         MenuController mc = Obj("MenuController", null, Vector3.zero).AddComponent<MenuController>();
-        mc.listSubLevelInt = new List<int> { 2, 1, 1, 3, 15, 10 };
+        mc.listSubLevelInt = new List<int>(SubLevels);
         mc.lMask = 1 << Pic;
         mc.selPanel = selPanel;
         mc.lvlPics = pics;
@@ -88,14 +91,12 @@ public static class Scenes
             Label("Label", b, "");
             MBut mb = b.GetComponent<MBut>();
             mb.front = Img("Front", b).gameObject;
-            mb.listStar = new List<GameObject>();
             for (int j = 1; j <= 3; j++) mb.listStar.Add(Img("Star" + j, mb.front).gameObject);
         }
 
         // Panel 2: the chosen sub-level's name, mission and stars, and Play.
         mui.txttitleSubLvl = Label("Title", panel2, "");
         mui.txtContentLvl = Label("Mission", panel2, "");
-        mui.listStar = new List<GameObject>();
         for (int j = 1; j <= 3; j++) mui.listStar.Add(Img("Star" + j, panel2).gameObject);
         Label("Play", panel2, "PLAY");
 
@@ -345,8 +346,6 @@ public static class Scenes
         ub.reloadButton.GetComponent<RectTransform>().sizeDelta = new Vector2(300, 60);
         Label("Label", ub.reloadButton, "RELOAD");
         ub.bulBars = UI("Bullets", ub.reloadButton);
-        ub.listBul = new List<GameObject>();
-        ub.listBulBG = new List<GameObject>();
         for (int i = 1; i <= 8; i++)
         {
             ub.listBulBG.Add(Img("BulletBG" + i, ub.bulBars).gameObject);
@@ -367,7 +366,6 @@ public static class Scenes
         ub.phaseID = Label("Phase", hud, "");
 
         ub.hi = UI("Health", canvas);
-        ub.listH = new List<GameObject>();
         for (int i = 1; i <= 5; i++) ub.listH.Add(Img("Heart" + i, ub.hi).gameObject);
         ub.txtLife = Label("Life", ub.hi, "");
 
@@ -392,7 +390,6 @@ public static class Scenes
         ub.txtHosKills = ScoreRow(ub.scoreBoard, "HostageKills", "HOSTAGE KILLS");
         ub.txtAccuracy = ScoreRow(ub.scoreBoard, "Accuracy", "ACCURACY");
         ub.txtHShotCount = ScoreRow(ub.scoreBoard, "Headshots", "HEADSHOTS");
-        ub.starlist = new List<GameObject>();
         for (int i = 1; i <= 3; i++)
         {
             GameObject star = Img("Star" + i, ub.scoreBoard).gameObject;
@@ -412,12 +409,10 @@ public static class Scenes
         ub.levelMainMenu = UI("LevelMenu", canvas);
         for (int w = 1; w <= 6; w++) Label("World" + w, ub.levelMainMenu, "WORLD " + w);
         ub.subLevelMenu = UI("SubLevelMenu", canvas);
-        ub.selLevel = new List<GameObject>();
-        int[] subs = { 2, 1, 1, 3, 15, 10 };
         for (int w = 1; w <= 6; w++)
         {
             GameObject sel = UI("World" + w, ub.subLevelMenu);
-            for (int s = 1; s <= subs[w - 1]; s++) Label("Level" + s, sel, w + "-" + s.ToString("D2"));
+            for (int s = 1; s <= SubLevels[w - 1]; s++) Label("Level" + s, sel, w + "-" + s.ToString("D2"));
             sel.SetActive(false);
             ub.selLevel.Add(sel);
         }
@@ -470,11 +465,6 @@ public static class Scenes
         PhaseControl pc = go.AddComponent<PhaseControl>();
         pc.rotationTarget = new Quaternion(pitch, yaw, 0, 0);
         pc.setFOV = 60;
-        pc.listTargetEnemy = new List<GameObject>();
-        pc.listNotTargettedEnemy = new List<GameObject>();
-        pc.listHostageSpawn = new List<GameObject>();
-        pc.ItemSpawn = new List<GameObject>();
-        pc.listCarsSpawn = new List<GameObject>();
         return pc;
     }
 
@@ -493,7 +483,6 @@ public static class Scenes
     {
         SpawnEnemy s = Obj(name, pp.enemySpawnParent, pos).AddComponent<SpawnEnemy>();
         s.spawnTime = spawnTime;
-        s.stopPoints = new List<GameObject>();
         for (int i = 0; i < path.Length; i++) s.stopPoints.Add(Obj(name + "Stop" + i, pp.enemyStopParent, path[i]));
         return s.gameObject;
     }
@@ -504,7 +493,6 @@ public static class Scenes
         SpawnHost s = Obj(name, pp.hosSpawnParent, pos).AddComponent<SpawnHost>();
         s.spawnTime = spawnTime;
         s.repeatRun = 1;
-        s.stopPoints = new List<GameObject>();
         for (int i = 0; i < path.Length; i++) s.stopPoints.Add(Obj(name + "Stop" + i, pp.hosStopParent, path[i]));
         s.gObject = s.gameObject;
         s.gameObject.SetActive(false);
@@ -540,7 +528,6 @@ public static class Scenes
     {
         SpawnEnemy s = Obj(name, car, new Vector3(0, 0.5f, z)).AddComponent<SpawnEnemy>();
         s.spawnTime = spawnTime;
-        s.stopPoints = new List<GameObject>();
         s.spawnPos = Obj("SpawnPos", s.gameObject, Vector3.zero);
         return s.gameObject;
     }

@@ -89,7 +89,6 @@ public class hosController : MonoBehaviour {
 				GoTo (spawnH.stopPoints [curTarget].transform.position);
 			}
 		} else {
-			isMoveNow = false;
 			anim.SetBool ("moveNow", false);
 			Hide ();
 		}
@@ -150,16 +149,12 @@ public class hosController : MonoBehaviour {
 	{
 		isWaitingForDeactivated = true;
 		yield return new WaitForSeconds (fTime);
-		enemyController.ResetParameters (anim);
-		agent.enabled = false;
-		// Unparent first, or destroying the spawner would destroy this pooled hostage too.
-		transform.parent = null;
-		Destroy (spawnH.gameObject);
-		gameObject.SetActive (false);
+		DieImmediately ();
 	}
 
 	public void DieImmediately ()
 	{
+		// Unparent first, or destroying the spawner would destroy this pooled hostage too.
 		transform.parent = null;
 		enemyController.ResetParameters (anim);
 		agent.enabled = false;

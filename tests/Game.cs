@@ -64,9 +64,7 @@ static class Game
     public static GameObject Obj(string path)
     {
         foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
-            if (PathOf(t) == path) return t.gameObject;
+            if (Program.PathOf(t) == path) return t.gameObject;
         return null;
     }
-
-    static string PathOf(Transform t) { return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name; }
 }

@@ -1,5 +1,5 @@
 // Stand-in for the Google Mobile Ads Unity SDK (GoogleMobileAds.Api): there is no ad service here,
-// so an interstitial never loads (every load reports a failure) and Show() does nothing.
+// so an interstitial never loads and Show() does nothing.
 using System;
 
 namespace GoogleMobileAds.Api
@@ -14,24 +14,15 @@ namespace GoogleMobileAds.Api
 
     public class AdSize { }
 
-    public class AdFailedToLoadEventArgs : EventArgs
-    {
-        public string Message { get; set; }
-    }
+    public class AdFailedToLoadEventArgs : EventArgs { }
 
     public class CustomNativeEventArgs : EventArgs { }
 
     public class InterstitialAd
     {
-        public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
-
         public InterstitialAd(string adUnitId) { }
 
-        public void LoadAd(AdRequest request)
-        {
-            if (OnAdFailedToLoad != null)
-                OnAdFailedToLoad(this, new AdFailedToLoadEventArgs { Message = "No ad service in this build" });
-        }
+        public void LoadAd(AdRequest request) { }
 
         public bool IsLoaded() { return false; }
         public void Show() { }

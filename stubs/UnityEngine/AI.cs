@@ -8,7 +8,6 @@ namespace UnityEngine.AI
         public float speed = 3.5f;
         public float stoppingDistance;
         public bool updateRotation = true;
-        public bool isStopped;
 
         Vector3 target;
         Vector3 moved;
@@ -33,7 +32,7 @@ namespace UnityEngine.AI
         {
             get
             {
-                if (!path || isStopped || remainingDistance <= stoppingDistance) return Vector3.zero;
+                if (!path || remainingDistance <= stoppingDistance) return Vector3.zero;
                 return (target - transform.position).normalized * speed;
             }
         }

@@ -101,7 +101,7 @@ namespace UnityEngine
 
         internal override void EngineFrame()
         {
-            if (!enabled || !gameObject.activeInHierarchy) return;
+            if (!enabled) return;
             clock += Time.deltaTime;
             while (true)
             {

@@ -51,7 +51,7 @@ namespace UnityEngine
             List<T> found = new List<T>();
             foreach (Object o in live)
             {
-                GameObject g = o as GameObject ?? ((Component)o).gameObject;
+                GameObject g = Owner(o);
                 if (o is T && !o.destroyed && g.activeInHierarchy && !g.prefab) found.Add((T)o);
             }
             return found.ToArray();
@@ -66,33 +66,29 @@ namespace UnityEngine
         public static T Instantiate<T>(T original) where T : Object
         {
             Transform t = Owner(original).transform;
-            return Copy(original, null, t.position, t.rotation);
+            return Copy(original, t.position, t.rotation);
         }
 
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
-            return Copy(original, null, position, rotation);
+            return Copy(original, position, rotation);
         }
 
         static GameObject Owner(Object o) { return o as GameObject ?? ((Component)o).gameObject; }
 
-        static T Copy<T>(T original, Transform parent, Vector3 position, Quaternion rotation) where T : Object
+        static T Copy<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
             GameObject src = Owner(original);
-            List<Component> outer = GameObject.deferred;
-            if (outer == null) GameObject.deferred = new List<Component>();
-            List<Component> created = GameObject.deferred;
             Dictionary<Object, Object> map = new Dictionary<Object, Object>();
-            GameObject root = CopyTree(src, parent, map);
-            foreach (KeyValuePair<Object, Object> p in map)
-                if (p.Key is Component) CopyFields(p.Key, p.Value, map);
-            root.name = src.name + "(Clone)";
-            if (parent == null) { root.transform.position = position; root.transform.rotation = rotation; }
-            if (outer == null)
+            GameObject.Build(() =>
             {
-                GameObject.deferred = null;
-                foreach (Component c in created) if (!c.awoken) GameObject.Awaken(c);
-            }
+                GameObject root = CopyTree(src, null, map);
+                foreach (KeyValuePair<Object, Object> p in map)
+                    if (p.Key is Component) CopyFields(p.Key, p.Value, map);
+                root.name = src.name + "(Clone)";
+                root.transform.position = position;
+                root.transform.rotation = rotation;
+            });
             return (T)map[original];
         }
 
@@ -195,7 +191,7 @@ namespace UnityEngine
     public class GameObject : Object
     {
         // While not null (a scene layout, or an Instantiate being built), new components get no messages yet.
-        internal static List<Component> deferred;
+        static List<Component> deferred;
 
         internal readonly List<Component> components = new List<Component>();
         internal bool active = true;
@@ -246,6 +242,17 @@ namespace UnityEngine
             }
             foreach (Transform child in transform.children.ToArray())
                 if (child.gameObject.active) child.gameObject.ActiveChanged();
+        }
+
+        // Runs build with new components' messages held back, then gives each new component of an active scene
+        // object Awake and OnEnable in creation order; inside another Build, the outer one does that.
+        internal static void Build(Action build)
+        {
+            if (deferred != null) { build(); return; }
+            List<Component> created = deferred = new List<Component>();
+            build();
+            deferred = null;
+            foreach (Component c in created) if (!c.awoken) Awaken(c);
         }
 
         // Awake (first time, after filling serialized fields), then OnEnable if enabled; only for active scene objects.
@@ -516,7 +523,6 @@ namespace UnityEngine
         internal static double now;
         public static float time { get { return (float)now; } }
         public static float deltaTime { get; private set; }
-        public static float unscaledDeltaTime { get; private set; }
         public static float timeScale { get; set; } = 1f;
         public static float fixedDeltaTime { get; set; } = 0.02f;
         public static int frameCount { get; private set; }
@@ -524,7 +530,6 @@ namespace UnityEngine
         internal static void Advance(float frameTime)
         {
             frameCount++;
-            unscaledDeltaTime = frameTime;
             deltaTime = frameTime * timeScale;
             now += deltaTime;
         }

@@ -43,12 +43,7 @@ namespace UnityEngine
             }
             Object.live.RemoveAll(o => o.destroyed);
             activeScene = new Scene { name = scenes[index].Key, buildIndex = index };
-            GameObject.deferred = new List<Component>();
-            layout();
-            List<Component> created = GameObject.deferred;
-            GameObject.deferred = null;
-            foreach (Component c in created) Object.Fill(c);
-            foreach (Component c in created) if (!c.awoken) GameObject.Awaken(c);
+            GameObject.Build(layout);
         }
 
         // The hierarchy becomes a prefab: in no scene, no messages, skipped by FindObjectsOfType. Its

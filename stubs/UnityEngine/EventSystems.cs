@@ -1,13 +1,11 @@
-// Stand-in for Unity's engine (UnityEngine.EventSystems): EventSystem, whether a pointer is over the UI, as the host sets it.
+// Stand-in for Unity's engine (UnityEngine.EventSystems): EventSystem. The host's UI presses are calls, not touches,
+// so no touch is ever over the UI.
 namespace UnityEngine.EventSystems
 {
     public class EventSystem
     {
         public static EventSystem current { get; } = new EventSystem();
 
-        // Host side: whether the touch or mouse is over a UI element.
-        public bool pointerOverUI;
-
-        public bool IsPointerOverGameObject(int pointerId) { return pointerOverUI; }
+        public bool IsPointerOverGameObject(int pointerId) { return false; }
     }
 }

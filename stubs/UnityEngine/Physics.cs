@@ -49,18 +49,14 @@ namespace UnityEngine
         public Vector3 center;
         public float radius = 0.5f;
         public float height = 2f;
-        public int direction = 1; // 0 X, 1 Y, 2 Z
 
+        // Upright along the local y axis (Unity's default direction).
         internal override Bounds WorldBounds()
         {
             Vector3 s = AbsScale(transform);
-            float r, h;
-            if (direction == 0) { r = radius * Mathf.Max(s.y, s.z); h = height * s.x; }
-            else if (direction == 2) { r = radius * Mathf.Max(s.x, s.y); h = height * s.z; }
-            else { r = radius * Mathf.Max(s.x, s.z); h = height * s.y; }
-            float half = Mathf.Max(h * 0.5f, r);
-            Vector3 e = direction == 0 ? new Vector3(half, r, r) : direction == 2 ? new Vector3(r, r, half) : new Vector3(r, half, r);
-            return OrientedBounds(transform.TransformPoint(center), transform.rotation, e);
+            float r = radius * Mathf.Max(s.x, s.z);
+            float half = Mathf.Max(height * s.y * 0.5f, r);
+            return OrientedBounds(transform.TransformPoint(center), transform.rotation, new Vector3(r, half, r));
         }
     }
 
@@ -82,15 +78,14 @@ namespace UnityEngine
         public Vector3 velocity;
         public bool isKinematic;
         public bool freezeRotation;
-        public float mass = 1f;
 
         public void AddRelativeForce(float x, float y, float z) { AddRelativeForce(new Vector3(x, y, z)); }
 
-        // A force over one physics step: velocity changes by F / mass * fixedDeltaTime.
+        // A force over one physics step on a mass of 1: velocity changes by F * fixedDeltaTime.
         public void AddRelativeForce(Vector3 force)
         {
             if (isKinematic) return;
-            velocity += transform.TransformDirection(force) * (Time.fixedDeltaTime / mass);
+            velocity += transform.TransformDirection(force) * Time.fixedDeltaTime;
         }
 
         internal override void EngineFrame()
