@@ -83,11 +83,13 @@ public static class Scenes
             a.Schedule(0.5f, "PanelVisible", forward ? 2 : 1);
         };
 
-        // Panel 1: the focused world's sub-level buttons.
+        // Panel 1: the focused world's sub-level buttons, each choosing its sub-level when pressed.
         GameObject content = UI("Content", panel1);
         for (int i = 1; i <= 15; i++)
         {
             GameObject b = UI("SubLevel" + i, content, typeof(Button), typeof(MBut));
+            int sub = i;
+            b.GetComponent<Button>().onClick.AddListener(() => mui.SelectSubLevel(sub));
             Label("Label", b, "");
             MBut mb = b.GetComponent<MBut>();
             mb.front = Img("Front", b).gameObject;

@@ -90,6 +90,8 @@ public class LevelTests
         Game.Do("wait 1.5");
         Assert.False(a.gameObject.activeSelf);
         Assert.Null(Game.Obj("EnemySpawns/Enemy0A"));
+        Game.Do("wait 2");   // phase 1's Enemy1A, with no stop points, stands where it spawns
+        Assert.Equal(new Vector3(24, 0, 15), Enemy("Enemy1A").transform.position);
     }
 
     [Fact]

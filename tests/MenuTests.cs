@@ -61,8 +61,10 @@ public class MenuTests
         Assert.DoesNotContain("SubLevel2/Front", Game.Screen());
         Assert.True(Interactable(1));
         Assert.False(Interactable(2));
+        Assert.True(Game.Shows("button MenuCanvas/Panel1/Content/SubLevel2: not interactable"));
 
-        Game.Do("wait 1");
+        Game.Do("press MenuCanvas/Panel1/Content/SubLevel2", "wait 1");   // locked
+        Assert.DoesNotContain("Panel2", Game.Screen());
         Assert.True(Game.Shows("object World1: 640 360"));
         Game.Do("tap 640 360", "wait 1");
         Assert.True(Game.Shows("object World1: 391 454"));
@@ -74,7 +76,7 @@ public class MenuTests
     {
         Game.Start();
         IniFile.IniWriteValue("1-01", "star", "1");
-        Game.Do("load Menu", "tap 391 454", "wait 1", "call MenuUI.SelectSubLevel 1");
+        Game.Do("load Menu", "tap 391 454", "wait 1", "press MenuCanvas/Panel1/Content/SubLevel1");
         Assert.True(Game.Shows("text MenuCanvas/Panel2/Title: 1-01"));
         Assert.True(Game.Shows("text MenuCanvas/Panel2/Mission: Clear each position of enemies.\\nDon't shoot the hostages."));
         Assert.True(Game.Shows("image MenuCanvas/Panel2/Star1: fill 1"));

@@ -1,4 +1,4 @@
-// Stand-in for Unity's engine (UnityEngine.AI): NavMeshAgent without a navigation mesh; it walks straight to its destination.
+// Stand-in for Unity's engine (UnityEngine.AI): NavMeshAgent without a navigation mesh; it walks straight to its destination and drops it when switched off.
 namespace UnityEngine.AI
 {
     public enum NavMeshPathStatus { PathComplete = 0, PathInvalid = 2 }
@@ -39,6 +39,9 @@ namespace UnityEngine.AI
 
         // The movement of the last frame; a value set here lasts until the agent next moves.
         public Vector3 velocity { get { return moved; } set { moved = value; } }
+
+        // Switched off, the agent drops its path; it has none until a destination is set.
+        internal override void Disabled() { path = false; }
 
         internal override void EngineFrame()
         {

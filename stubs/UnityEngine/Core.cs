@@ -239,6 +239,7 @@ namespace UnityEngine
             {
                 if (on) Awaken(c);
                 else if (c is MonoBehaviour) Coroutine.StopAll((MonoBehaviour)c);
+                else if (c is Behaviour) ((Behaviour)c).Disabled();
             }
             foreach (Transform child in transform.children.ToArray())
                 if (child.gameObject.active) child.gameObject.ActiveChanged();
@@ -410,8 +411,12 @@ namespace UnityEngine
                 if (m_Enabled == value) return;
                 m_Enabled = value;
                 if (value && awoken && gameObject.activeInHierarchy && !gameObject.prefab) MonoBehaviour.Send(this, "OnEnable");
+                if (!value) Disabled();
             }
         }
+
+        // Hook for the engine's own behaviours: it, or its object, was just switched off.
+        internal virtual void Disabled() { }
     }
 
     public class MonoBehaviour : Behaviour
