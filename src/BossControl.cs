@@ -219,6 +219,7 @@ public class BossControl : MonoBehaviour
     {
         GameController.gc.StartCoroutine("BossDead");
         anim.Play("Dead");
+        StopCoroutine("WaitForMove");
         stopNow = true;
         // Speed is set so the distance is covered in timeToMoveDestroy seconds, but the explosion
         // fires 0.2 s sooner, so the boss explodes just short of the target.

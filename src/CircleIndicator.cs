@@ -245,9 +245,8 @@ public class CircleIndicator : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // A paused game, or mission 3, returns before anything else, so neither FollowBoss nor the
-        // fill update below runs in those cases.
-        if (Time.timeScale <= 0 || mission == 3)
+        // A paused game returns before anything else.
+        if (Time.timeScale <= 0)
             return;
         if (enemyAvailable && mission != 3)
         {

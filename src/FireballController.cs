@@ -29,8 +29,8 @@ public class FireballController : MonoBehaviour
     public float zDepth = 4;
 
     /// <summary>
-    /// Resets state when the pool reuses the object; the target keeps the one computed in Start, so
-    /// only the speed is recomputed from the new start position.
+    /// Resets state when the pool reuses the object, with a new target in front of the camera and
+    /// the speed recomputed from the new start position.
     /// </summary>
     public void Activate()
     {
@@ -43,6 +43,7 @@ public class FireballController : MonoBehaviour
         // Range with int arguments excludes the max, so the point always falls inside the screen.
         xPos = UnityEngine.Random.Range(0, sWidth);
         yPos = UnityEngine.Random.Range(0, sHeight);
+        targetP = PlayerCam.playerCam.GetComponent<Camera>().ScreenToWorldPoint(new Vector3(xPos, yPos, zDepth));
         step = Vector3.Distance(this.transform.position, targetP);
     }
 

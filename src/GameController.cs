@@ -196,7 +196,7 @@ public class GameController : MonoBehaviour {
         // IDs follow child order and advance only for added children, so PhaseID, the dcPhase key
         // and the arrPStopPoint index stay equal, running from 0 to count-1.
         foreach (Transform child in playerStopParent.transform){
-            if (child.gameObject.GetComponent<PhaseControl>().gameObject != null){
+            if (child.gameObject.GetComponent<PhaseControl>() != null){
 
                 child.gameObject.GetComponent<PhaseControl>().PhaseID = i;
 

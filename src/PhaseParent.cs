@@ -18,8 +18,7 @@ public class PhaseParent : MonoBehaviour {
 		if ( phaseP == null) {
 			phaseP = this;
 		} else if (phaseP != this) {
-			// Unlike PanelS this destroys the stored component, not the new duplicate.
-			Destroy(phaseP);
+			Destroy(this);
 		}	
 	}
 

@@ -7,7 +7,7 @@ public class PlayerCam : MonoBehaviour {
 		if ( playerCam == null) {
 			playerCam = this;
 		} else if (playerCam != this) {
-			Destroy(playerCam);
+			Destroy(this);
 		}	
 
 		// wCamera is reassigned by every instance, including duplicates.

@@ -320,7 +320,7 @@ public class RigidController : MonoBehaviour
 		if (rc == null) {
 			rc = this;
 		} else if (rc != this) {
-			Destroy (rc);
+			Destroy (this);
 		}
 		rBody.freezeRotation = true;
 		myTransform = transform;

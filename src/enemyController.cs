@@ -339,10 +339,8 @@ public class enemyController : MonoBehaviour {
 	void GetHit()
     {
         gc.EnemyPain();
-		// These pass fresh enumerator instances, which are not the running coroutines, so neither
-		// running coroutine is stopped.
-		StopCoroutine (Aim ());
-		StopCoroutine (WaitToFire());
+		StopCoroutine ("Aim");
+		StopCoroutine ("WaitToFire");
 
 		if (IsTargetEnemy())
         {
@@ -359,7 +357,7 @@ public class enemyController : MonoBehaviour {
         }
         else
         {
-            StartCoroutine(WaitToFire());
+            StartCoroutine("WaitToFire");
         }
 	}
 

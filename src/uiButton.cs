@@ -263,8 +263,8 @@ public List<Animator> listTempAnim = new List<Animator>();
 	}
 		/// <summary>
 		/// Rebuilds the per-bullet lists from the first Image and Animator under each listBul
-		/// entry. Requires bulletsCount &lt;= listBul.Count. Slots past bulletsCount are hidden
-		/// along with their backgrounds.
+		/// entry. Requires bulletsCount &lt;= listBul.Count. Slots up to bulletsCount are shown and
+		/// those past it hidden, along with their backgrounds.
 		/// </summary>
 		public void ConstructBullets ()
 	{
@@ -274,6 +274,8 @@ public List<Animator> listTempAnim = new List<Animator>();
 		// The reload button's width tracks magazine size: startSizeReLoadButton * bulletsCount.
 		reloadButton.GetComponent<RectTransform> ().sizeDelta = new Vector2 (startSizeReLoadButton * bulletsCount, reloadButton.GetComponent<RectTransform> ().sizeDelta.y);
 		for (int i = 0; i < bulletsCount; i++) {
+			listBul [i].SetActive (true);
+			listBulBG [i].SetActive (true);
 			listTempImg.Add (listBul [i].GetComponentInChildren<Image> ().gameObject);
 			listTempAnim.Add (listBul [i].GetComponentInChildren<Animator> ());
 			listAGo.Add (listBul [i].GetComponentInChildren<Animator> ().gameObject);

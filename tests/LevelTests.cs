@@ -95,6 +95,18 @@ public class LevelTests
     }
 
     [Fact]
+    public void AnEnemyKilledWhileAimingNeverFires()
+    {
+        Game.Start("1-01");
+        Game.Do("wait 3.5");
+        enemyController a = Enemy("Enemy0A");
+        Assert.Equal(1f, a.GetComponent<Animator>().GetFloat("aimNow"));
+        Game.Tap(Part(a, "Head"));
+        Game.Do("wait 1");
+        Assert.False(a.isFiring);
+    }
+
+    [Fact]
     public void BulletsReloadAndRockets()
     {
         Game.Start("1-01");

@@ -23,6 +23,8 @@ public class MissionTests
         GameObject model = boss.transform.Find("Model").gameObject;
         Assert.True(Game.Shows("image Canvas/BossCanvas/BossHealth: fill 1"));
         Assert.True(Game.Until(() => boss.stopNow, 5));
+        CircleIndicator cc = CircleIndicator.cc;   // the ring follows the boss
+        Assert.True(Vector2.Distance(cc.GetObj2Canvas(boss.GetComponentInChildren<Bip>().gameObject), cc.ir.anchoredPosition) < 5);
         Assert.Contains(boss.transform.position, new[] { new Vector3(-7, 5, 30), new Vector3(-5, 7, 32) });
         Assert.True(Game.Until(() => boss.stopNow && boss.transform.position.x > 0, 5));
         Assert.Contains(boss.transform.position, new[] { new Vector3(7, 5, 30), new Vector3(5, 7, 32) });
@@ -37,6 +39,9 @@ public class MissionTests
         Assert.False(meteor.gameObject.activeSelf);
         Assert.Equal(50f, Player().hitPoints);
         Assert.True(Game.Until(() => Player().hitPoints < 50, 10));
+        boss.FireR();   // a pooled meteor again: a new point in front of the camera
+        FireballController again = boss.tempgo.GetComponent<FireballController>();
+        Assert.Equal(PlayerCam.wCamera.ScreenToWorldPoint(new Vector3(FireballController.xPos, FireballController.yPos, again.zDepth)), again.targetP);
 
         Game.Tap(model);
         Assert.True(Game.Shows("image Canvas/BossCanvas/BossHealth: fill 0.95"));

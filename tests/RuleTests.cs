@@ -164,6 +164,32 @@ public class RuleTests
     }
 
     [Fact]
+    public void ASecondPlayerCamIsDropped()
+    {
+        Game.Start("1-01");
+        PlayerCam first = PlayerCam.playerCam;
+        GameObject cam = new GameObject("Cam2");
+        cam.AddComponent<Camera>();
+        cam.AddComponent<PlayerCam>();
+        Game.Do("wait 0.1");
+        Assert.True(first);
+        Assert.Same(first, PlayerCam.playerCam);
+    }
+
+    [Fact]
+    public void ConstructBulletsShowsTheSlotsOfALargerMagazine()
+    {
+        Game.Start("1-01");
+        UIButton ub = UIButton.uib;
+        ub.bulletsCount = 4;
+        ub.ConstructBullets();
+        Assert.False(ub.listBul[4].activeSelf);
+        ub.bulletsCount = 6;
+        ub.ConstructBullets();
+        Assert.True(ub.listBul[5].activeSelf && ub.listBulBG[5].activeSelf);
+    }
+
+    [Fact]
     public void CircleIndicatorBetween()
     {
         Assert.True(CircleIndicator.Between(1, 2, 3));
