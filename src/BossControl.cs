@@ -93,8 +93,6 @@ public class BossControl : MonoBehaviour
         desTarget = desObject.transform.position;
         stopNow = true;
         rotateNow = false;
-        listLStop = new List<Vector3>();
-        listRStop = new List<Vector3>();
         listLStop = Lset.GetComponent<LRParent>().listStopPoint;
         listRStop = Rset.GetComponent<LRParent>().listStopPoint;
         countR = listRStop.Count;
@@ -202,7 +200,6 @@ public class BossControl : MonoBehaviour
 
     public void EndHit()
     {
-        zz = string.Empty;
         // After a hit the state is forced back to "T1" so the next trigger name starts from a
         // known state.
         s0 = "T1";

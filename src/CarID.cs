@@ -37,7 +37,7 @@ public class CarID : MonoBehaviour
         isActive = true;
         GetComponent<CarAIControl>().enabled = true;
         // Disabling this component does not stop OnTriggerEnter, which still needs ca set here.
-        GetComponent<CarID>().enabled = false;
+        enabled = false;
 
         gameController = GameController.gc.gameObject;
         gc = GameController.gc;

@@ -207,14 +207,13 @@ public class GameController : MonoBehaviour {
                 i++;
             }
         }
-        totalNumberOfPhases = (int)arrPStopPoint.Count;
+        totalNumberOfPhases = arrPStopPoint.Count;
 
         // With no stop points, currentPhase stays null.
         dcPhase.TryGetValue(0, out currentPhase);
         if (mission == 2) {
             foreach (Transform item in eCarParent.transform) {
-                var x = item.gameObject;
-                x.SetActive(false);
+                item.gameObject.SetActive(false);
             }
         }
 
@@ -439,8 +438,6 @@ private void DeactivateCars(){
             activePhaseID++;
             ub.phaseID.text = activePhaseID.ToString();
             dcPhase.TryGetValue(activePhaseID, out currentPhase);
-            if(mission == 2)
-            rotationTarget = currentPhase.GetComponent<PhaseControl>().rotationTarget;
             rotationTarget = currentPhase.GetComponent<PhaseControl>().rotationTarget;
             currentPhase.GetComponent<PhaseControl>().ActivePhase();
         }
@@ -621,12 +618,12 @@ private void DeactivateCars(){
     }
 
     public void SaveINI(){
-        int num1 = 0;
+        int storedStar = 0;
         string ss = IniFile.IniReadValue(currentlvl, "star");
-        int.TryParse(ss,out num1);
+        int.TryParse(ss,out storedStar);
                 // Only a better score overwrites the stored one. A missing or unreadable value
                 // parses as 0.
-                if (star > num1)
+                if (star > storedStar)
             {
                 IniFile.IniWriteValue(currentlvl, "star", star.ToString());
             }
@@ -649,10 +646,10 @@ private void DeactivateCars(){
         // curOrder + 2 would be out of range.
         if (curOrder != listLevelOrder.Count - 2)
         {
-             int i = 0; int num;
+             int previousStar = 0; int unlocked;
         string ss = IniFile.IniReadValue(listLevelOrder[curOrder + 2],"unlocked");
-        int.TryParse(ss, out num);           
-            if (num > 0)
+        int.TryParse(ss, out unlocked);           
+            if (unlocked > 0)
                 return;
         if (curOrder == 0){
             if (star > 1)
@@ -665,8 +662,8 @@ private void DeactivateCars(){
             else
             {   
                 ss = IniFile.IniReadValue(listLevelOrder[curOrder-1], "star");
-                int.TryParse(ss, out i);
-                if (star + i >= 4)
+                int.TryParse(ss, out previousStar);
+                if (star + previousStar >= 4)
                 {
                     IniFile.IniWriteValue(listLevelOrder[curOrder+2], "unlocked", "1");
                 }
@@ -691,12 +688,11 @@ private void DeactivateCars(){
     }
 
     public void HideAll(){
-        List<GameObject> getitemTarget = new List<GameObject>();
-        getitemTarget = listTargetEnemySpawn.Concat(listNotTargettedEnemySpawn).ToList();
+        List<GameObject> getitemTarget = listTargetEnemySpawn.Concat(listNotTargettedEnemySpawn).ToList();
         foreach (GameObject item in getitemTarget){
             // Entries may be destroyed or have no controller left, hence the checks.
             if (item != null && item.GetComponentInChildren<enemyController>() != null){
-                item.GetComponentInChildren<enemyController>().gameObject.GetComponent<enemyController>().Hide();
+                item.GetComponentInChildren<enemyController>().Hide();
             }
         }
 
@@ -704,7 +700,7 @@ private void DeactivateCars(){
         foreach (GameObject item in getitemTarget){
             if (item != null && item.GetComponentInChildren<hosController>() != null)
             {
-                item.GetComponentInChildren<hosController>().gameObject.GetComponent<hosController>().Hide();
+                item.GetComponentInChildren<hosController>().Hide();
             }
         }
     }
@@ -796,10 +792,9 @@ private void DeactivateCars(){
         rpg.GetComponent<WeaponScriptNEW>().sHeight = pistol.GetComponent<WeaponScriptNEW>().sHeight = pistol.GetComponentInParent<WeaponManager>().sHeight = cc.sHeight = Screen.height;
         // Crosshair size follows screen height with integer division: 1080 → 135.
         pistol.GetComponent<WeaponScriptNEW>().height = rpg.GetComponent<WeaponScriptNEW>().width = rpg.GetComponent<WeaponScriptNEW>().height = pistol.GetComponent<WeaponScriptNEW>().width = Screen.height / 8;
-        RectTransform pistolrt = pistol.GetComponent<WeaponScriptNEW>().chr;
         Vector2 sizeRT = new Vector2(Screen.height / 8, Screen.height / 8);
         rpg.GetComponent<WeaponScriptNEW>().chr.sizeDelta = sizeRT;
-        pistolrt.sizeDelta = sizeRT;
+        pistol.GetComponent<WeaponScriptNEW>().chr.sizeDelta = sizeRT;
         pistol.GetComponent<WeaponScriptNEW>().SetScreenSize();
         rpg.GetComponent<WeaponScriptNEW>().SetScreenSize();
         pistol.GetComponent<WeaponScriptNEW>().cc.lx = cc.sWidth / cc.lFactor;
@@ -901,18 +896,18 @@ private void DeactivateCars(){
     {
         yield return new WaitForSeconds(sec);
     }
-    GameObject go1,go2,go3,go4;
+    GameObject enemyKillsRow,hosKillsRow,accuracyRow,hShotCountRow;
 
     public void SetObject(){
         ub.goRetryProceed.SetActive(false);
-        go1 = ub.txtEnemyKills.gameObject.GetComponentInParent<Animator>().gameObject;
-        go1.SetActive(false);
-        go2 =ub.txtHosKills.gameObject.GetComponentInParent<Animator>().gameObject;
-        go2.SetActive(false);
-        go3 = ub.txtAccuracy.gameObject.GetComponentInParent<Animator>().gameObject;
-        go3.SetActive(false);
-        go4 = ub.txtHShotCount.gameObject.GetComponentInParent<Animator>().gameObject;
-        go4.SetActive(false);
+        enemyKillsRow = ub.txtEnemyKills.gameObject.GetComponentInParent<Animator>().gameObject;
+        enemyKillsRow.SetActive(false);
+        hosKillsRow =ub.txtHosKills.gameObject.GetComponentInParent<Animator>().gameObject;
+        hosKillsRow.SetActive(false);
+        accuracyRow = ub.txtAccuracy.gameObject.GetComponentInParent<Animator>().gameObject;
+        accuracyRow.SetActive(false);
+        hShotCountRow = ub.txtHShotCount.gameObject.GetComponentInParent<Animator>().gameObject;
+        hShotCountRow.SetActive(false);
         for (int i = 0; i < 3; i++){
             ub.starlist[i].SetActive(false);
         }
@@ -937,19 +932,19 @@ private void DeactivateCars(){
         ub.txtResult.gameObject.SetActive(true);
         SetObject();
         
-        go1.SetActive(true);
-        go1.GetComponent<Animator>().SetTrigger("act");
+        enemyKillsRow.SetActive(true);
+        enemyKillsRow.GetComponent<Animator>().SetTrigger("act");
         yield return new WaitForSeconds(1f);
-        go2.SetActive(true);
-        go2.GetComponent<Animator>().SetTrigger("act");
+        hosKillsRow.SetActive(true);
+        hosKillsRow.GetComponent<Animator>().SetTrigger("act");
         yield return new WaitForSeconds(1f);
-        go3.SetActive(true);
-        go3.GetComponent<Animator>().SetTrigger("act");
+        accuracyRow.SetActive(true);
+        accuracyRow.GetComponent<Animator>().SetTrigger("act");
         yield return new WaitForSeconds(1f);
         // The headshot row is not shown in mission 2.
         if (mission != 2) {
-            go4.SetActive(true);
-            go4.GetComponent<Animator>().SetTrigger("act");
+            hShotCountRow.SetActive(true);
+            hShotCountRow.GetComponent<Animator>().SetTrigger("act");
             yield return new WaitForSeconds(1f);
         }
         if (star > 0) {

@@ -229,16 +229,6 @@ public class MenuController : MonoBehaviour {
 		cec = CenterCam.cec;
 		centerCam = cec.gameObject;
 		centerStartPos = centerCam.transform.position;
-
-		// Repeats the lookups done above; the second pass has the same result.
-		mui = MenuUI.mui;
-		panel1 = mui.panel1;
-		panel2 = mui.panel2;
-		mPanel = mui.mPanel;
-		animSelPanel = selPanel.GetComponent<Animation>();
-		p1anim = panel1.GetComponent<Animator>();
-		p2anim = panel2.GetComponent<Animator>();
-		panim = mPanel.GetComponent<Animator>();
 	}
 
 	public void MoveBack () {
@@ -322,7 +312,7 @@ public class MenuController : MonoBehaviour {
 	public void SetTextPanel1 () {
 		// k is the number of sublevels in the focused world; surplus child buttons beyond k are
 		// hidden.
-		k = i = mc.listSubLevelInt[level-1];
+		k = mc.listSubLevelInt[level-1];
 		for (i = k; i < mui.content.transform.childCount; i++) {
 			mui.content.transform.GetChild(i).gameObject.SetActive(false);
 		}

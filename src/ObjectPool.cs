@@ -32,7 +32,6 @@ public class ObjectPool : MonoBehaviour {
 		gameController = GameController.gc.gameObject;
 		gc = GameController.gc;
 
-		itemsToPool = new List<ObjectPoolItem>();
 		itemsToPool = stu.itemsToPool;
 		pooledObjects = new List<GameObject>();
 
@@ -60,7 +59,7 @@ public class ObjectPool : MonoBehaviour {
 							k = 0;
 						}
 					}
-					GameObject obj = (GameObject) Instantiate(item.objectToPool);
+					GameObject obj = Instantiate(item.objectToPool);
 					obj.SetActive(false);
 					pooledObjects.Add(obj);
 				}
@@ -88,7 +87,7 @@ public class ObjectPool : MonoBehaviour {
 				if ( item.poolList.Count > 0) {
 						item.objectToPool = item.poolList[UnityEngine.Random.Range(0,item.poolList.Count)];
 				}
-				GameObject obj = (GameObject) Instantiate(item.objectToPool);
+				GameObject obj = Instantiate(item.objectToPool);
 				obj.SetActive(false);
 				pooledObjects.Add(obj);
 				return obj;

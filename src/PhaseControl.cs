@@ -99,11 +99,8 @@ public class PhaseControl : MonoBehaviour {
 		if (listHostageSpawn.Count != 0) {
 			//if exist hostage
 			if (mission == 2) {
-				List<GameObject> confusePos = new List<GameObject>();
-				confusePos = listHostageSpawn;
-				// Iterates over a copy because entries are removed from listHostageSpawn, which
-				// confusePos refers to.
-				foreach (var item in confusePos.ToList()) {
+				// Iterates over a copy because entries are removed from listHostageSpawn.
+				foreach (var item in listHostageSpawn.ToList()) {
 					if (item.GetComponentInParent<CarID>().gameObject.GetComponentInChildren<hosController>()!= null) {
 						listHostageSpawn.Remove(item);
 					}
@@ -111,7 +108,6 @@ public class PhaseControl : MonoBehaviour {
 
 				gc.listHostageSpawn = gc.listHostageSpawn.Concat(listHostageSpawn).ToList();
 			} else {
-				gc.listHostageSpawn = new List<GameObject>();
 				gc.listHostageSpawn = listHostageSpawn;
 			}
 		}
@@ -121,9 +117,7 @@ public class PhaseControl : MonoBehaviour {
 				gc.listTargetEnemySpawn = gc.listTargetEnemySpawn.Concat(listTargetEnemy).ToList();
 				gc.listNotTargettedEnemySpawn = gc.listNotTargettedEnemySpawn.Concat(listNotTargettedEnemy).ToList();
 			} else {
-				gc.listTargetEnemySpawn = new List<GameObject>();
 				gc.listTargetEnemySpawn = listTargetEnemy;
-				gc.listNotTargettedEnemySpawn = new List<GameObject>();
 				gc.listNotTargettedEnemySpawn = listNotTargettedEnemy;
 			}
 

@@ -171,7 +171,7 @@ public List<Animator> listTempAnim = new List<Animator>();
 
 		// RigidController.rc must be set before this Start runs, and the player needs a
 		// WeaponManager child.
-		player = (RigidController.rc).gameObject;
+		player = RigidController.rc.gameObject;
 		weaponManager = player.GetComponentInChildren<WeaponManager> ().gameObject;
 		wm = player.GetComponentInChildren<WeaponManager> ();
 	}

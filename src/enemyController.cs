@@ -234,8 +234,6 @@ public class enemyController : MonoBehaviour {
         else
         {
             //turn to target
-            correctTarget = new Vector3(playerCam.transform.position.x, transform.position.y, playerCam.transform.position.z);
-
             // Far above or below the player (or with lookAtCam set) the enemy tilts to face the
             // camera fully; the agent is then turned off because it would fight that rotation.
             if (mission == 2 || (Mathf.Abs(playerCam.transform.position.y - transform.position.y) < lookHeight && lookAtCam == false))
