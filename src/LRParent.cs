@@ -9,9 +9,9 @@ public class LRParent : MonoBehaviour
     public List<Vector3> listStopPoint;
     private void Awake()
     {
-        foreach (Transform childTransform in this.gameObject.transform)
+        foreach (Transform childTransform in transform)
         {
-            listStopPoint.Add(childTransform.gameObject.transform.position);
+            listStopPoint.Add(childTransform.position);
         }
     }
 }

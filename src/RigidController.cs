@@ -302,7 +302,7 @@ public class RigidController : MonoBehaviour
         concrete = Stuffs.stu.concrete;
         rBody = GetComponent<Rigidbody> ();
 		halfHeightCollider = GetComponent<CapsuleCollider> ().height / 2;
-        mainCamRoot = Camera.main.gameObject.transform.parent.gameObject;
+        mainCamRoot = Camera.main.transform.parent.gameObject;
         if (GSet.gset.isDynamic)
         {
             rBody.isKinematic=true;
@@ -558,7 +558,7 @@ public class RigidController : MonoBehaviour
                 }
             } else
             {
-                rBody.velocity = new Vector3(0, 0, 0);
+                rBody.velocity = Vector3.zero;
                 transform.position = stopTarget;
                 stopNow = true;
                 if (!isRotatingToStopPoint)

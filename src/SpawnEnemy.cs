@@ -58,7 +58,7 @@ public class SpawnEnemy : MonoBehaviour
 		// Mission 2 spawners need a CarAIControl in a parent, and their enemies never walk.
 		if (mission == 2)
 		{
-			tranformCar = GetComponentInParent<CarAIControl>().gameObject.transform;
+			tranformCar = GetComponentInParent<CarAIControl>().transform;
 		}
 		enemy = GameController.gc.enemy;
 		if ((stopPoints.Count == 0)||(mission == 2))
@@ -87,7 +87,7 @@ public class SpawnEnemy : MonoBehaviour
 
 		_enemy = ObjectPool.SharedInstance.GetPooledObject ("Dirt");
 		_enemy.GetComponent<enemyController> ().lookAtCam = lookAtCam;
-		_enemy.GetComponent<enemyController>().spawnE = GetComponent<SpawnEnemy>();
+		_enemy.GetComponent<enemyController>().spawnE = this;
 		// Position and rotation are set before SetActive, so the pooled object is enabled at the
 		// new spot.
 		_enemy.transform.position = spawnPosition;
@@ -102,7 +102,7 @@ public class SpawnEnemy : MonoBehaviour
 
 		// Parenting to the spawner makes the enemy move with it, for example with the car in
 		// mission 2.
-		_enemy.transform.SetParent (this.gameObject.transform);
+		_enemy.transform.SetParent (transform);
 		_enemy.GetComponent<enemyController>().numberofTarget = stopPoints.Count;
 		_enemy.GetComponent<enemyController>().enemyMove = enemyMove;
 		// Spawn runs last so the controller sees every field assigned above.

@@ -61,7 +61,7 @@ public class SpawnHost : MonoBehaviour
 		mission = GameController.gc.mission;
 		if (mission == 2)
 		{
-			tranformCar = GetComponentInParent<CarAIControl>().gameObject.transform;
+			tranformCar = GetComponentInParent<CarAIControl>().transform;
 		}
 		hostage = GameController.gc.hos;
 		// Hostages walk only when stop points exist and the mission is not 2.
@@ -97,7 +97,7 @@ public class SpawnHost : MonoBehaviour
 		if (hidePoint != null) {
 			_hos.GetComponent<hosController>().hidePoint = hidePoint;
 		}
-		_hos.transform.SetParent (this.gameObject.transform);
+		_hos.transform.SetParent (transform);
 		_hos.GetComponent<hosController>().numberofTarget = stopPoints.Count;
 		_hos.GetComponent<hosController>().enemyMove = enemyMove;
 		// repeatRun and target2 are assigned only after Spawn has run. target2 is the spawner's
